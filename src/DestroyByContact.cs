@@ -79,6 +79,7 @@ public class DestroyByContact : MonoBehaviour
                 Instantiate(bomb, transform.position, Quaternion.identity);
             }
             // powerSelect indexes the five-slot unlockedPowers array and must stay in 0..4.
+            powerSelect = Random.Range(0, powerValues);
             if(gameController.unlockedPowers[powerSelect] == gameController.damagePwr)
             {
                 // Picks 0..5, so each of these four powers drops on a 1 in 6 chance.
