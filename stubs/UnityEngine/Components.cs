@@ -1,5 +1,7 @@
 // A stand-in for the Unity engine runtime, made for this project: the built-in components that
 // the scripts in src/ use. Nothing is drawn, simulated or heard.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     /// <summary>
@@ -10,7 +12,7 @@ namespace UnityEngine
     {
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
-        internal readonly System.Collections.Generic.List<Transform> children = new System.Collections.Generic.List<Transform> ();
+        internal readonly List<Transform> children = new List<Transform> ();
         Transform parentTransform;
 
         /// <summary>
