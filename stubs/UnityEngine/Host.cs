@@ -101,7 +101,10 @@ namespace UnityEngine
         public static bool Frame ()
         {
             frames++;
-            foreach (MonoBehaviour b in Behaviours ())
+            // Scripts made later in the frame have not started, so they skip its FixedUpdate and
+            // Update anyway.
+            List<MonoBehaviour> behaviours = Objects.SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ();
+            foreach (MonoBehaviour b in behaviours)
             {
                 if (!b.started && Live (b))
                 {
@@ -109,7 +112,7 @@ namespace UnityEngine
                     b.Send ("Start");
                 }
             }
-            Each ("FixedUpdate");
+            Each (behaviours, "FixedUpdate");
             foreach (GameObject o in Objects)
             {
                 Rigidbody rb = o.GetComponent<Rigidbody> ();
@@ -118,7 +121,7 @@ namespace UnityEngine
                     o.transform.position = o.transform.position + rb.velocity * FrameTime;
                 }
             }
-            Each ("Update");
+            Each (behaviours, "Update");
             foreach (Coroutine c in routines.ToArray ())
             {
                 if (!c.done && now + Epsilon >= c.resumeAt)
@@ -167,7 +170,7 @@ namespace UnityEngine
 
         static Collider Touchable (GameObject o)
         {
-            return o is null || o.destroyed || !InScene (o) || !o.activeInHierarchy ? null : o.GetComponent<Collider> ();
+            return o is null || !InScene (o) || !o.activeInHierarchy ? null : o.GetComponent<Collider> ();
         }
 
         internal static bool InScene (GameObject o)
@@ -180,14 +183,9 @@ namespace UnityEngine
             return !b.destroyed && b.gameObject.activeInHierarchy;
         }
 
-        static List<MonoBehaviour> Behaviours ()
+        static void Each (List<MonoBehaviour> behaviours, string message)
         {
-            return Objects.SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ();
-        }
-
-        static void Each (string message)
-        {
-            foreach (MonoBehaviour b in Behaviours ())
+            foreach (MonoBehaviour b in behaviours)
             {
                 if (b.started && Live (b))
                 {
