@@ -199,7 +199,9 @@ public class DestroyAsteroidBig : MonoBehaviour {
             // kill needs less-or-equal.
             health = health - damage;
             Destroy (other.gameObject);
-            if(health <= 0)
+            // Only the hit that takes health to zero or below kills, so a shot landing before the
+            // destroy applies scores nothing more.
+            if(health <= 0 && health + damage > 0)
             {
                 // Red shot kills never split into a small asteroid, unlike normal shot kills.
                 powerSelect = Random.Range (0, powerValues);

@@ -181,7 +181,9 @@ public class DestroyAsteroidMedium : MonoBehaviour {
             // Example: damage 1 at health 2 needs two red hits; damage 2 or more kills in one.
             health = health - damage;
             Destroy (other.gameObject);
-            if(health <= 0)
+            // Only the hit that takes health to zero or below kills, so a shot landing before the
+            // destroy applies scores nothing more.
+            if(health <= 0 && health + damage > 0)
             {
                 powerSelect = Random.Range (0, powerValues);
                 if(gameController.unlockedPowers [powerSelect] == gameController.damagePwr)

@@ -193,6 +193,7 @@ public class PickupPlayer : MonoBehaviour
 		pc.multiShot = true;
 		yield return new WaitForSeconds (projectilesDuration);
 		pc.multiShot = false;
+        pwrMultiShotActive = false;
     }
 
 	//count down for damage
