@@ -25,7 +25,7 @@ public class DestroyByContact : MonoBehaviour
     {
         // Needs an object tagged "GameController" in the scene, or GetComponent is called on null.
         controller = GameObject.FindWithTag ("GameController");
-        gameController = controller.GetComponent <GameController> ()as GameController;
+        gameController = controller.GetComponent <GameController> ();
 
         //count the powers that are unlocked
         if (gameController.damageUnlocked == true)
@@ -58,7 +58,7 @@ public class DestroyByContact : MonoBehaviour
         } 
         if (other.tag == "Player")
         {
-            pc = other.GetComponent <PlayerController> ()as PlayerController;
+            pc = other.GetComponent <PlayerController> ();
             // A shielded player passes through and the hazard stays intact.
             if (pc.shieldActive == true)
             {
