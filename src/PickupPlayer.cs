@@ -13,7 +13,7 @@ public class PickupPlayer : MonoBehaviour
     private PlayerController pc;
     public Coroutine PwrSizeTimeRef;
     public Coroutine PwrFireRateTimeRef;
-    public Coroutine PwrShielfRef;
+    public Coroutine PwrShieldRef;
     public Coroutine PwrMultiShotRef;
     public Coroutine pwrDamageRef;
     public bool pwrSizeActive;
@@ -143,13 +143,13 @@ public class PickupPlayer : MonoBehaviour
         // duration.
         if (pwrShieldActive == false)
         {
-            PwrShielfRef = StartCoroutine(pwrShieldTime());
+            PwrShieldRef = StartCoroutine(pwrShieldTime());
             pwrShieldActive = true;
         }
         else if (pwrShieldActive == true)
         {
-            StopCoroutine(PwrShielfRef);
-            PwrShielfRef = StartCoroutine(pwrShieldTime());
+            StopCoroutine(PwrShieldRef);
+            PwrShieldRef = StartCoroutine(pwrShieldTime());
         }
 	}
 
